@@ -1,0 +1,6 @@
+namespace ElriRo
+{
+    public class Resource : _Microsoft.Android.Resource.Designer.ResourceConstant
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZALSAZO.MeldeBex.PwaTools.Interface
+{
+    public interface IAudioPlayerService
+    {
+        void PlayAudio(string filePath);
+        void Pause();
+        void Stop();
+        string GetCurrentPlayTime();
+        bool CheckFinishedPlayingAudio();
+    }
+}
