@@ -467,7 +467,7 @@ public class DataStore
         return full.StartsWith(root, StringComparison.Ordinal);
     }
 
-    private static async Task<Microsoft.Maui.ApplicationModel.PermissionStatus>
+    internal static async Task<Microsoft.Maui.ApplicationModel.PermissionStatus>
          RequestandCheckPermission()
     {
 

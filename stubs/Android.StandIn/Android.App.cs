@@ -1,0 +1,79 @@
+// Stand-in for Android.App and Android.Content in Mono.Android: only the members that the project calls.
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+        protected Context()
+        {
+        }
+
+        protected Context(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
+        {
+        }
+
+        /// <summary>The app's cache folder, inside the device's data folder.</summary>
+        public Java.IO.File CacheDir => new(Directory.CreateDirectory(System.IO.Path.Combine(Android.OS.Environment.DataDirectory.Path, "cache")).FullName);
+    }
+}
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum ConfigChanges
+    {
+        Orientation = 0x80,
+        ScreenLayout = 0x100,
+        UiMode = 0x200,
+        ScreenSize = 0x400,
+        SmallestScreenSize = 0x800,
+        Density = 0x1000,
+    }
+}
+
+namespace Android.App
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ApplicationAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string? Theme { get; set; }
+        public bool MainLauncher { get; set; }
+        public ConfigChanges ConfigurationChanges { get; set; }
+    }
+
+    public class Application : Android.Content.Context
+    {
+        public Application(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+            Context = this;
+        }
+
+        /// <summary>The running application's context.</summary>
+        public static Android.Content.Context Context { get; private set; } = null!;
+
+        public virtual void OnCreate()
+        {
+        }
+    }
+
+    public class Activity : Android.Content.Context
+    {
+        protected internal virtual void OnCreate(Bundle? savedInstanceState)
+        {
+        }
+    }
+
+    /// <summary>What the system uses to drive an activity's life cycle.</summary>
+    public class Instrumentation
+    {
+        public void CallActivityOnCreate(Activity activity, Bundle? icicle) => activity.OnCreate(icicle);
+    }
+}
