@@ -1,4 +1,4 @@
-// Stand-in for Android.App and Android.Content in Mono.Android: only the members that the project calls.
+// Stand-in for Android.App, Android.Content and Android.Provider in Mono.Android: only the members that the project calls.
 using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
@@ -15,8 +15,17 @@ namespace Android.Content
         {
         }
 
+        public ContentResolver ContentResolver { get; } = new();
+
         /// <summary>The app's cache folder, inside the device's data folder.</summary>
         public Java.IO.File CacheDir => new(Directory.CreateDirectory(System.IO.Path.Combine(Android.OS.Environment.DataDirectory.Path, "cache")).FullName);
+    }
+}
+
+namespace Android.Content
+{
+    public class ContentResolver : Java.Lang.Object
+    {
     }
 }
 
@@ -31,6 +40,21 @@ namespace Android.Content.PM
         ScreenSize = 0x400,
         SmallestScreenSize = 0x800,
         Density = 0x1000,
+    }
+}
+
+namespace Android.Provider
+{
+    public class Settings
+    {
+        public class Secure
+        {
+            public const string AndroidId = "android_id";
+
+            /// <summary>The device's Android id is this machine's own id.</summary>
+            public static string? GetString(Android.Content.ContentResolver resolver, string name) =>
+                name == AndroidId ? System.IO.File.ReadAllText("/etc/machine-id").Trim() : null;
+        }
     }
 }
 

@@ -18,6 +18,9 @@ public class DataStore
     private static Microsoft.Extensions.Logging.ILogger<PwaWebView> _logger;
     private static IPwaWebView _webView;//If you want access on webview
 
+    //The device's public Download folder, where downloaded books are saved and read
+    private static string PublicPath => System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, Android.OS.Environment.DirectoryDownloads);
+
     public DataStore(IPwaWebView webView, IRecordAudioService recordAudioService, IAudioPlayerService audioPlayerService,
         Microsoft.Extensions.Logging.ILogger<PwaWebView> logger)
     {
@@ -100,7 +103,7 @@ public class DataStore
 
     private string GetLocationByPath(string path)
     {
-        var publicPath = string.Empty;
+        var publicPath = PublicPath;
         var filePath = Path.Combine(publicPath, path.Trim('/'));
         if (!IsWithinFolder(publicPath, filePath))
         {
@@ -139,7 +142,7 @@ public class DataStore
         try
         {
 
-            var path = string.Empty;
+            var path = PublicPath;
             if (Directory.Exists(path))
             {
                 var epubFiles = Directory.GetFiles(path, "*.epub", System.IO.SearchOption.AllDirectories);
@@ -210,7 +213,7 @@ public class DataStore
 
     private static string GetUDID()
     {
-        string id = string.Empty;
+        string id = Android.Provider.Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
 
         return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = true, Data = id });
     }
@@ -236,7 +239,7 @@ public class DataStore
     private string GetFileByPath(string path)
     {
         var encoded = string.Empty;
-        var publicPath = string.Empty;
+        var publicPath = PublicPath;
         var filePath = Path.Combine(publicPath, path.Trim('/'));
         if (!IsWithinFolder(publicPath, filePath))
         {
@@ -374,7 +377,7 @@ public class DataStore
     {
         var filename = payload.identifier;
         var path = string.Empty;
-        string extStorageDownloadDirectory = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, Android.OS.Environment.DirectoryDownloads);
+        string extStorageDownloadDirectory = PublicPath;
         path = $"MyFiles/Downloads/";
         var fullFilePath = System.IO.Path.Combine(extStorageDownloadDirectory, filename);
         if (!IsWithinFolder(extStorageDownloadDirectory, fullFilePath))
