@@ -20,10 +20,7 @@ namespace Android.Content
         /// <summary>The app's cache folder, inside the device's data folder.</summary>
         public Java.IO.File CacheDir => new(Directory.CreateDirectory(System.IO.Path.Combine(Android.OS.Environment.DataDirectory.Path, "cache")).FullName);
     }
-}
 
-namespace Android.Content
-{
     public class ContentResolver : Java.Lang.Object
     {
     }
