@@ -335,9 +335,9 @@ public class DataStore
         {
             LaunchMode = Microsoft.Maui.ApplicationModel.BrowserLaunchMode.SystemPreferred,
         };
-        Microsoft.Maui.ApplicationModel.Launcher.OpenAsync(uri);
+        var opened = Microsoft.Maui.ApplicationModel.Browser.OpenAsync(uri, options).Result;
 
-        return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = true });
+        return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = opened });
     }
 
     private string PlayAudio(string audioFilePath)
