@@ -16,7 +16,7 @@ namespace ElriRo
 
             vm = new MainPageViewModel();
             PwaView.BindingContext = vm;
-            PwaView.JavaScriptAction += MyWebView_JavaScriptAction;
+            PwaView.JavaScriptAction += PwaView_JavaScriptAction;
 
         }
 
@@ -44,7 +44,7 @@ namespace ElriRo
         /// Echoes the page's request back by calling its named callback with the payload as the
         /// argument.
         /// </summary>
-        private async void MyWebView_JavaScriptAction(object? sender, JavaScriptActionEventArgs e)
+        private async void PwaView_JavaScriptAction(object? sender, JavaScriptActionEventArgs e)
         {
             // Example: callback "cb" with payload {"a":1} evaluates cb({"a":1}); the payload is
             // inserted as raw script.
