@@ -25,7 +25,7 @@ namespace ZALSAZO.MeldeBex.PwaTools.Controls
         public event EventHandler<SourceChangedEventArgs> SourceChanged;
         public event EventHandler<JavaScriptActionEventArgs> JavaScriptAction;
         public event EventHandler<EvaluateJavaScriptAsyncRequest> RequestEvaluateJavaScript;
-        public Microsoft.Extensions.Logging.ILogger<PwaWebView> Logger { get; set; }
+        public ILogger<PwaWebView> Logger { get; set; }
 
         public PwaWebView()
         {
@@ -68,10 +68,10 @@ namespace ZALSAZO.MeldeBex.PwaTools.Controls
 
         private static void OnSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var source = bindable as PwaWebView;
+            var webView = bindable as PwaWebView;
             bindable.Dispatcher.Dispatch(() =>
             {
-                source.SourceChanged?.Invoke(source, new SourceChangedEventArgs(newValue as WebViewSource));
+                webView.SourceChanged?.Invoke(webView, new SourceChangedEventArgs(newValue as WebViewSource));
             });
         }
         #endregion
@@ -83,8 +83,8 @@ namespace ZALSAZO.MeldeBex.PwaTools.Controls
         }
         public void InvokeAction(string data, IRecordAudioService recordAudioService, IAudioPlayerService audioPlayerService)
         {
-            var _dataStore = new DataStore(this, recordAudioService, audioPlayerService, Logger);
-            var json = _dataStore.ExecuteData(data, out var function, out var callbackFunction);
+            var dataStore = new DataStore(this, recordAudioService, audioPlayerService, Logger);
+            var json = dataStore.ExecuteData(data, out var function, out var callbackFunction);
             JavaScriptAction?.Invoke(this, new JavaScriptActionEventArgs(json, function, callbackFunction));
         }
         #endregion
