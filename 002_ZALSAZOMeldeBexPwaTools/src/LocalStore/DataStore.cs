@@ -114,19 +114,19 @@ public class DataStore
             return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = true, Data = filePath });
         }
 
-        //Get guid from the path
-        var guid = path.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).
-                        FirstOrDefault(m => m.Length == 13 && Int64.TryParse(m, out var num));
-        if (guid == null)
+        //Get the 13-digit file id from the path
+        var fileId = path.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).
+                        FirstOrDefault(m => m.Length == 13 && Int64.TryParse(m, out _));
+        if (fileId == null)
         {
             return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = false });
         }
         //Get the folder name( Book ID / Journal ID) from path
-        var subFolder = path.Substring(0, path.IndexOf(guid) - 1).Trim('/');
+        var subFolder = path.Substring(0, path.IndexOf(fileId) - 1).Trim('/');
 
         //Search for epub or epubx
-        var epubPath = Path.Combine(publicPath, subFolder, guid + ".epub");
-        var epubxPath = Path.Combine(publicPath, subFolder, guid);
+        var epubPath = Path.Combine(publicPath, subFolder, fileId + ".epub");
+        var epubxPath = Path.Combine(publicPath, subFolder, fileId);
 
         return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = false });
     }
@@ -252,19 +252,19 @@ public class DataStore
         }
         catch (Exception ex) when (ex is DirectoryNotFoundException || ex is FileNotFoundException)
         {
-            //Get guid from the path
-            var guid = path.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).
-                                FirstOrDefault(m => m.Length == 13 && Int64.TryParse(m, out var num));
-            if (guid == null)
+            //Get the 13-digit file id from the path
+            var fileId = path.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).
+                                FirstOrDefault(m => m.Length == 13 && Int64.TryParse(m, out _));
+            if (fileId == null)
             {
                 return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = false });
             }
             //Get the folder name( Book ID / Journal ID) from path
-            var subFolder = path.Substring(0, path.IndexOf(guid) - 1).Trim('/');
+            var subFolder = path.Substring(0, path.IndexOf(fileId) - 1).Trim('/');
 
             //Search for epub or epubx
-            var epubPath = Path.Combine(publicPath, subFolder, guid + ".epub");
-            var epubxPath = Path.Combine(publicPath, subFolder, guid);
+            var epubPath = Path.Combine(publicPath, subFolder, fileId + ".epub");
+            var epubxPath = Path.Combine(publicPath, subFolder, fileId);
 
         }
 
@@ -376,9 +376,8 @@ public class DataStore
     private static string DownloadData(GenericModel payload)
     {
         var filename = payload.identifier;
-        var path = string.Empty;
         string extStorageDownloadDirectory = PublicPath;
-        path = $"MyFiles/Downloads/";
+        var path = "MyFiles/Downloads/";
         var fullFilePath = System.IO.Path.Combine(extStorageDownloadDirectory, filename);
         if (!IsWithinFolder(extStorageDownloadDirectory, fullFilePath))
         {
@@ -449,11 +448,10 @@ public class DataStore
 
     private static string GetFreeSpace()
     {
-        object availableBytes = 0;
         var statFs = new StatFs(Android.OS.Environment.DataDirectory.Path);
         long blocks = statFs.AvailableBlocksLong;
         long blockSize = statFs.BlockSizeLong;
-        availableBytes = blocks * blockSize;
+        var availableBytes = blocks * blockSize;
 
         return JsonConvert.SerializeObject(new WebViewReturnModel { IsSuccess = true, Data = availableBytes });
     }
@@ -471,7 +469,7 @@ public class DataStore
     }
 
     internal static async Task<Microsoft.Maui.ApplicationModel.PermissionStatus>
-         RequestandCheckPermission()
+         RequestAndCheckPermission()
     {
 
         if (await Microsoft.Maui.ApplicationModel.Permissions.CheckStatusAsync<Microsoft.Maui.ApplicationModel.Permissions.StorageWrite>() != Microsoft.Maui.ApplicationModel.PermissionStatus.Granted)

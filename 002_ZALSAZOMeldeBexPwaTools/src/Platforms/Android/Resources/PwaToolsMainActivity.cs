@@ -11,7 +11,7 @@ namespace ZALSAZO.MeldeBex.PwaTools.Platforms.Android.Resources
             base.OnCreate(savedInstanceState);
 
             // Asks for the storage and microphone permissions; the answer is not waited for.
-            _ = DataStore.RequestandCheckPermission();
+            _ = DataStore.RequestAndCheckPermission();
         }
     }
 }
